@@ -1,0 +1,43 @@
+using UnityEngine;
+using UnityEngine.AI;
+
+public class guaiwuzidong : MonoBehaviour
+{
+    public Transform des;
+    NavMeshAgent obj;
+    public Transform weapon;
+    public GameObject zidan;
+    public float gongsu;
+    public float tim;
+
+    public float hurt;
+    // Start is called before the first frame update
+    void Start()
+    {
+        obj=GetComponent<NavMeshAgent>();
+        // Finds the target by the name "player".
+        des=GameObject.Find("player").GetComponent<Transform>();
+        gongsu=1;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        float rr=Vector3.Distance(transform.position,des.position);
+        // Chases only while at least 5 units away.
+        if(rr>=5f&&des!=null){
+            obj.SetDestination(des.position);
+        }
+        // Fires within 15 units every gongsu seconds, but never while the player is in peaceful
+        // mode.
+        int g=des.GetComponent<controll>().gam;
+        if(rr<=15f&&g!=0&&tim<=0){
+            GameObject g1=Instantiate(zidan,weapon.position,transform.rotation);
+            g1.GetComponent<attack>().hurt=hurt;
+            g1.transform.LookAt(des);
+            tim=gongsu;
+        }
+        tim-=Time.deltaTime;
+        transform.LookAt(des);
+    }
+}

@@ -1,0 +1,36 @@
+using UnityEngine;
+using TMPro;
+
+public class zidanku : MonoBehaviour
+{
+    public GameObject zidan;
+    public GameObject baozha;
+    public int num = 5;
+    public int gett = 200;
+    public TextMeshProUGUI c;
+    // Start is called before the first frame update
+    void Start()
+    {
+        // Resets any count set in the Inspector back to 5.
+        num = 5;
+    }
+
+    // Update is called once per frame
+    void Update()
+    {
+        transform.Rotate(transform.up * Time.deltaTime * 5,  Space.World);
+        if(num != 0)
+        {
+            // The label shows num × gett, so 5 × 200 = 1000.
+            c.text = ("剩余子弹数：" + (num * gett).ToString());
+        }else
+        {
+            c.text = ("拿完了！");
+            // Runs every frame once num is zero, spawning a new effect each frame until the
+            // delayed destroy fires.
+            Destroy(transform.gameObject,0.5f);
+            Destroy(Instantiate(baozha.gameObject,transform.position,transform.rotation).gameObject,0.4f);
+        }
+        
+    }
+}
