@@ -206,8 +206,8 @@ public class MovementScript : MonoBehaviour
             }
             if(jump)
             {
-                // jumpHeight is used directly as upward speed, not converted from a height.
-                _verticalVelocity=jumpHeight;
+                // Initial speed v = sqrt(-2 g h) reaches jumpHeight.
+                _verticalVelocity=Mathf.Sqrt(-2f*Gravity*jumpHeight);
             }
         }
         else{

@@ -12,7 +12,7 @@ public class NewBehaviourScript : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        transform.Translate(transform.forward*Time.deltaTime*Speed);
+        transform.Translate(transform.forward*Time.deltaTime*Speed,Space.World);
     }
     public float Speed=1;
     public float RotSpeed=100;

@@ -55,7 +55,7 @@ public class attack : MonoBehaviour
     }
     void Update()
     {
-        transform.Translate(transform.forward*Time.deltaTime*Speed);
+        transform.Translate(transform.forward*Time.deltaTime*Speed,Space.World);
     }
     void OnTriggerEnter(Collider other) {
         print (other.transform.name);

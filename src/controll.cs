@@ -78,6 +78,8 @@ public class controll : MonoBehaviour
     /// </summary>
     void huanwuqi(){
         if(gam==1){
+            // Once the super weapon is set, the choice below no longer overrides it.
+            if(hurt!=99999){
             if(choose==0){
                 shesu=0.5f;
                 hurt=10f;
@@ -107,9 +109,8 @@ public class controll : MonoBehaviour
                 speed=15f;
                 xiaohao=5;shesu=0.5f;
             }
-            // From level 5 the super weapon overrides every choice; because hurt is reset above
-            // each call, this block runs again every frame, resetting hp to 1000 and spawning the
-            // effect each time.
+            }
+            // From level 5 the super weapon overrides every choice, once: hp 1000 and one effect.
             if(score.GetComponent<score>().level>=5&&hurt!=99999){
             hp = 1000;
             shesu=0f;
