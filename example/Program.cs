@@ -268,7 +268,7 @@ public static class Game
         var crate = Box(Make("zidanku", 0, 1, -10, tag: "wuqi"), 1, 2, 1).AddComponent<zidanku>();
         crate.zidan = Shot("dazidan");
         crate.baozha = baozha;
-        crate.c = Label("zidanku");
+        crate.c = Label("crate");
 
         Box(Make("pingyi", -6, 1, 4, tag: "pingyi"), 1, 1, 1).AddComponent<pingyi>().upspeed = 1;
         Box(Make("stop", -6, 1, 0), 2, 2, 2, true).AddComponent<stop>();
