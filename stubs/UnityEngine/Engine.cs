@@ -30,7 +30,6 @@ namespace UnityEngine
             Clear();
             time = 0;
             quit = false;
-            load = null;
             Time.timeScale = 1;
             Input.held.Clear();
             Input.down.Clear();
