@@ -105,6 +105,7 @@ public class MovementScript : MonoBehaviour
 
        //初始化相机的位置  
        cameraLocalPosition=mainCamera.localPosition;
+       height=cameraLocalPosition.y;
 
        speed=walkSpeed;
 

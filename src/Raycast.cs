@@ -20,7 +20,7 @@ public class Raycast : MonoBehaviour
         Physics.Raycast(ray,out info);
     }
     private void OnDrawGizmos() {
-        Gizmos.DrawRay(ray);
         Gizmos.color=Color.red;
+        Gizmos.DrawRay(ray);
     }
 }

@@ -239,7 +239,7 @@ public class controll : MonoBehaviour
         if(Time.timeScale==1f){
             youxi.text="游戏中"+"\n"+"视角灵敏："+n.ToString();
         }
-        else{
+        else if(hp!=0){
             youxi.text="已暂停";
         }
         if(Input.GetButtonDown("res")){
@@ -322,7 +322,7 @@ public class controll : MonoBehaviour
     }
 
     private void OnDrawGizmos() {
-        Gizmos.DrawRay(ray);
         Gizmos.color = Color.red;
+        Gizmos.DrawRay(ray);
     }
 }

@@ -26,10 +26,10 @@ public class zidanku : MonoBehaviour
         }else
         {
             c.text = ("拿完了！");
-            // Runs every frame once num is zero, spawning a new effect each frame until the
-            // delayed destroy fires.
+            // Runs once num is zero: one effect, then the delayed destroy.
             Destroy(transform.gameObject,0.5f);
             Destroy(Instantiate(baozha.gameObject,transform.position,transform.rotation).gameObject,0.4f);
+            enabled=false;
         }
         
     }

@@ -195,6 +195,7 @@ public class Jobs
         Assert.True(Obj("die").activeSelf);
         Assert.Equal(0, Time.timeScale);
         Assert.Contains("[state] 你死了！", output.ToString());
+        Assert.Equal("游戏结束", Player.youxi.text);
         Type("press res", "frames 1");
         Assert.Equal(100, Player.hp);
         Assert.Equal(2, output.ToString().Split("scene 1 loaded").Length - 1);
@@ -230,8 +231,9 @@ public class Jobs
         Assert.Equal(1, Count("dazidan(Clone)"));
         Type("press mouse1", "press mouse1", "press mouse1", "press mouse1");
         Assert.Contains("[crate] 拿完了！", output.ToString());
-        Assert.NotEqual(0, Count("baozha(Clone)"));
-        Type("frames 31");
+        Type("frames 10");
+        Assert.Equal(1, Count("baozha(Clone)"));
+        Type("frames 21");
         Assert.Null(GameObject.Find("zidanku"));
     }
 
@@ -349,9 +351,9 @@ public class Jobs
         Type("frames 36");
         Assert.Equal((turned + 60) % 360, Obj("xuanzhuan").transform.rotation.eulerAngles.y, 0.1);
         Type("gizmos");
-        Assert.Contains("gizmo: ray from (10.00, 1.00, -10.00) along (0.00, 0.00, 1.00), RGBA(1, 1, 1, 1)", output.ToString());
+        Assert.Contains("gizmo: ray from (10.00, 1.00, -10.00) along (0.00, 0.00, 1.00), RGBA(1, 0, 0, 1)", output.ToString());
         Assert.Contains("gizmo: wire cube at (0.00, 2.00, 0.00), size (0.80, 1.00, 0.80), RGBA(1, 0, 0, 1)", output.ToString());
-        Assert.Contains("gizmo: ray from (0.00, 0.00, 0.00) along (0.00, 0.00, 0.00), RGBA(1, 1, 1, 1)", output.ToString());
+        Assert.Contains("gizmo: ray from (0.00, 0.00, 0.00) along (0.00, 0.00, 0.00), RGBA(1, 0, 0, 1)", output.ToString());
     }
 
     [Fact]
