@@ -33,8 +33,8 @@ public class attack : MonoBehaviour
                 // are spawned at the projectile's position.
                 Destroy(collision.gameObject,0);
                 GameObject diao=Instantiate(baozha.gameObject,transform.position,transform.rotation);
-                Destroy(diao.gameObject,0.4f);
-                GameObject dia=Instantiate(s.diaoluo,transform.position,transform.rotation);
+                Destroy(diao,0.4f);
+                Instantiate(s.diaoluo,transform.position,transform.rotation);
             }
         }
         controll c= collision.transform.GetComponent<controll>();

@@ -61,10 +61,10 @@ public class controll : MonoBehaviour
         num_zidan=200;
         hp = 100;
         die.SetActive(false);
-        shijie.gameObject.SetActive(false);
-        dongwu.gameObject.SetActive(false);
+        shijie.SetActive(false);
+        dongwu.SetActive(false);
         cam.gameObject.SetActive(true);
-        jinzhan.gameObject.SetActive(false);
+        jinzhan.SetActive(false);
 
         lianfa=0;
 
@@ -119,8 +119,8 @@ public class controll : MonoBehaviour
             xiaohao=0;
             wuqi.GetComponent<MeshFilter>().sharedMesh=super;
             zidan.GetComponent<Renderer>().material=superr;
-            GameObject s=Instantiate(superpeople,weapon.transform.position+texiaopianyi,weapon.transform.rotation);
-            Destroy(s.gameObject,1f);
+            GameObject s=Instantiate(superpeople,weapon.position+texiaopianyi,weapon.rotation);
+            Destroy(s,1f);
         }
             attack aa=zidan.GetComponent<attack>();
             aa.hurt=hurt;
@@ -134,7 +134,6 @@ public class controll : MonoBehaviour
     {
         MeshFilter mf=wuqi.GetComponent<MeshFilter>();
         if(gam==1){
-            mf=wuqi.GetComponent<MeshFilter>();
         if(Input.GetButtonDown("chang")){
                     // Cycles through the five weapons and resets the cooldown so the new weapon
                     // can fire at once.
@@ -156,16 +155,16 @@ public class controll : MonoBehaviour
             wuqii.text="冷却：2\nno rewards";
         }
 
-        CanvasGroup cg=shouji.transform.GetComponent<CanvasGroup>();
+        CanvasGroup cg=shouji.GetComponent<CanvasGroup>();
 
         // Compares against last frame's hp to spawn a damage or heal effect.
         if(last_hp>hp){
-            GameObject cx=Instantiate(xueliang[0],weapon.transform.position+texiaopianyi,weapon.transform.rotation);
-            Destroy(cx.gameObject,1f);
+            GameObject cx=Instantiate(xueliang[0],weapon.position+texiaopianyi,weapon.rotation);
+            Destroy(cx,1f);
         }
         else if(last_hp<hp){
-            GameObject cx=Instantiate(xueliang[1],weapon.transform.position+texiaopianyi,weapon.transform.rotation);
-            Destroy(cx.gameObject,1f);
+            GameObject cx=Instantiate(xueliang[1],weapon.position+texiaopianyi,weapon.rotation);
+            Destroy(cx,1f);
         }
 
         last_hp=hp;
@@ -215,7 +214,7 @@ public class controll : MonoBehaviour
         }
         // Hammer mode can only be entered from shooting mode.
         if(gam==1&&Input.GetButtonDown("jin")){
-            jinzhan.gameObject.SetActive(true);
+            jinzhan.SetActive(true);
             mf.sharedMesh=null;
             gam=2;
         }
@@ -261,8 +260,8 @@ public class controll : MonoBehaviour
                 if(info.transform.tag=="guaiwu"&&dis<=10){
                 print ("hit!");
                 info.transform.GetComponent<shouji>().hp -= 80;
-                GameObject x=Instantiate(hammer,weapon.transform.position+texiaopianyi,weapon.transform.rotation);
-                Destroy(x.gameObject,2f);
+                GameObject x=Instantiate(hammer,weapon.position+texiaopianyi,weapon.rotation);
+                Destroy(x,2f);
             }
             }
         }
@@ -276,15 +275,15 @@ public class controll : MonoBehaviour
                 if(num_zidan>=xiaohao){
                     RaycastHit info;
                 if(Physics.Raycast(cam.ScreenPointToRay(new Vector3(Screen.width/2,Screen.height/2,0)),out info)){
-                    GameObject jj=Instantiate(zidan,weapon.transform.position,weapon.transform.rotation);
+                    GameObject jj=Instantiate(zidan,weapon.position,weapon.rotation);
                     if(score.GetComponent<score>().level<5){
-                        g=Instantiate(texiao[choose],weapon.transform.position+texiaopianyi,weapon.transform.rotation);
+                        g=Instantiate(texiao[choose],weapon.position+texiaopianyi,weapon.rotation);
                     }
                     else{
-                        g=Instantiate(supergongji,weapon.transform.position+texiaopianyi,weapon.transform.rotation);
+                        g=Instantiate(supergongji,weapon.position+texiaopianyi,weapon.rotation);
                     }
 
-                    Destroy(g.gameObject,1f);
+                    Destroy(g,1f);
 
                     // Aims at the hit point, or at the enemy's pivot when an enemy is hit.
                     jj.transform.LookAt(info.point);
@@ -306,13 +305,12 @@ public class controll : MonoBehaviour
             if(Physics.Raycast(cam.ScreenPointToRay(new Vector3(Screen.width/2,Screen.height/2,0)),out info)){
                 if(info.transform.tag=="wuqi"){
                    
-                    controll cdz=GetComponent<controll>();
                     zidanku c=info.transform.GetComponent<zidanku>();
                     // Ammunition crates give ammo only within 20 units along x and while they have
                     // charges left.
                     if( (-20)<=transform.position.x - c.transform.position.x  &&  transform.position.x - c.transform.position.x<=20&&  c.num>0 ){
-                        cdz.zidan=c.zidan;
-                        cdz.num_zidan+= (int)c.gett;
+                        zidan=c.zidan;
+                        num_zidan+= c.gett;
                         c.num-=1;
                     }
                 }

@@ -13,7 +13,7 @@ public class shubiao : MonoBehaviour
         {
             // Parking the target on this object at start keeps the lerp follow from pulling it
             // anywhere.
-            mover.des.transform.position = transform.position;
+            mover.des.position = transform.position;
         }
     }
 
@@ -33,7 +33,7 @@ public class shubiao : MonoBehaviour
                 {
                     // Moving the target transform is what steers xunlu, which lerps toward it
                     // every frame.
-                    mover.des.transform.position = hit.point;
+                    mover.des.position = hit.point;
                 }
             }
         }

@@ -28,7 +28,7 @@ public class zidanku : MonoBehaviour
             c.text = ("拿完了！");
             // Runs once num is zero: one effect, then the delayed destroy.
             Destroy(transform.gameObject,0.5f);
-            Destroy(Instantiate(baozha.gameObject,transform.position,transform.rotation).gameObject,0.4f);
+            Destroy(Instantiate(baozha,transform.position,transform.rotation),0.4f);
             enabled=false;
         }
         
