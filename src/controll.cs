@@ -41,7 +41,7 @@ public class controll : MonoBehaviour
 
     public GameObject light;
     public GameObject jinzhan;
-    bool lightt;
+    bool lightOn;
     public GameObject superpeople;
 
     public int choose;
@@ -68,7 +68,7 @@ public class controll : MonoBehaviour
 
         lianfa=0;
 
-        lightt=true;
+        lightOn=true;
     }
     float shesu,hurt,speed;
     int xiaohao;
@@ -128,7 +128,7 @@ public class controll : MonoBehaviour
         }
     }
     float tim;
-    float n;
+    float mouseSensitivity;
     // Update is called once per frame
     void Update()
     {
@@ -219,24 +219,24 @@ public class controll : MonoBehaviour
             gam=2;
         }
         if(Input.GetButtonDown("act")){
-            if(lightt==false){
+            if(lightOn==false){
                 light.SetActive(true);
-                lightt=true;
+                lightOn=true;
             }
             else{
-                lightt=false;
+                lightOn=false;
                 light.SetActive(false);
             }
         }
 
         if(cam!=null)
-            n=cam.GetComponent<MouseLook>().mouseSensitivity;
+            mouseSensitivity=cam.GetComponent<MouseLook>().mouseSensitivity;
         if(Input.GetButtonDown("es")){
         // Flips timeScale between 1 and 0, which works only while it is exactly one of those.
         Time.timeScale = 1-Time.timeScale;
         }
         if(Time.timeScale==1f){
-            youxi.text="游戏中"+"\n"+"视角灵敏："+n.ToString();
+            youxi.text="游戏中"+"\n"+"视角灵敏："+mouseSensitivity.ToString();
         }
         else if(hp!=0){
             youxi.text="已暂停";

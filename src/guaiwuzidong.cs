@@ -4,7 +4,7 @@ using UnityEngine.AI;
 public class guaiwuzidong : MonoBehaviour
 {
     public Transform des;
-    NavMeshAgent obj;
+    NavMeshAgent agent;
     public Transform weapon;
     public GameObject zidan;
     public float gongsu;
@@ -14,7 +14,7 @@ public class guaiwuzidong : MonoBehaviour
     // Start is called before the first frame update
     void Start()
     {
-        obj=GetComponent<NavMeshAgent>();
+        agent=GetComponent<NavMeshAgent>();
         // Finds the target by the name "player".
         des=GameObject.Find("player").GetComponent<Transform>();
         gongsu=1;
@@ -23,15 +23,15 @@ public class guaiwuzidong : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        float rr=Vector3.Distance(transform.position,des.position);
+        float dis=Vector3.Distance(transform.position,des.position);
         // Chases only while at least 5 units away.
-        if(rr>=5f&&des!=null){
-            obj.SetDestination(des.position);
+        if(dis>=5f&&des!=null){
+            agent.SetDestination(des.position);
         }
         // Fires within 15 units every gongsu seconds, but never while the player is in peaceful
         // mode.
-        int g=des.GetComponent<controll>().gam;
-        if(rr<=15f&&g!=0&&tim<=0){
+        int gam=des.GetComponent<controll>().gam;
+        if(dis<=15f&&gam!=0&&tim<=0){
             GameObject g1=Instantiate(zidan,weapon.position,transform.rotation);
             g1.GetComponent<attack>().hurt=hurt;
             g1.transform.LookAt(des);

@@ -24,11 +24,11 @@ public class heart : MonoBehaviour
             if(tim<=0)
             {
                 tim = 0.5f;
-                controll gg = des.GetComponent<controll>();
+                controll c = des.GetComponent<controll>();
                 // The hp <= 195 check keeps healing at or below 200.
-                if (gg.hp <= 195&&total>=0)
+                if (c.hp <= 195&&total>=0)
                 {
-                    gg.hp = gg.hp + 5;
+                    c.hp = c.hp + 5;
                     total = total - 5;
                 }
             }

@@ -3,12 +3,12 @@ using UnityEngine.AI;
 
 public class xunlu : MonoBehaviour
 {
-    NavMeshAgent obj;
+    NavMeshAgent agent;
     public Transform des;
     // Start is called before the first frame update
     void Start()
     {
-        obj = GetComponent<NavMeshAgent>();
+        agent = GetComponent<NavMeshAgent>();
     }
 
     // Update is called once per frame
